@@ -6,16 +6,12 @@ using System.Runtime.Versioning;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using FormsToolkit;
-using RalveRa.Helpers;
 
-using Clinical6SDK.Helpers;
 using Clinical6SDK.Models;
 
 using Autofac;
 
 using System.Windows.Input;
-using Clinical6SDK.ViewModels;
 
 namespace RalveRa
 {

@@ -9,6 +9,12 @@ namespace RalveRa
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class HomePage : BaseContentPage<MyTasksRenderViewModel>
     {
+        public HomePage()
+        {
+            InitializeComponent();
+            TasksList.ItemTemplate = LoadDataTemplate();
+        }
+
         private DataTemplate LoadDataTemplate()
         {
             return new DataTemplate(() =>

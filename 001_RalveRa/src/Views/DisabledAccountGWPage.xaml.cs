@@ -1,5 +1,4 @@
 using Xamarin.Forms;
-using Xamarin.Forms.Clinical6.UI.Pages;
 using Xamarin.Forms.Clinical6.UI.Views;
 using Xamarin.Forms.Xaml;
 
@@ -7,7 +6,6 @@ using RalveRa.ViewModels;
 
 namespace RalveRa.Views
 {
-    [XamlFilePath("Views/DisabledAccountGWPage.xaml")]
 	public partial class DisabledAccountGWPage : Xamarin.Forms.Clinical6.UI.Views.BaseContentPage<DisabledAccountRenderViewModel>
 	{
         public DisabledAccountGWPage()

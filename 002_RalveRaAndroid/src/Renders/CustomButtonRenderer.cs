@@ -5,6 +5,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Clinical6.Core.Helpers;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(Xamarin.Forms.Button), typeof(RalveRa.Android.Renders.CustomButtonRenderer))]
+
 namespace RalveRa.Android.Renders
 {
 	public class CustomButtonRenderer : ButtonRenderer
