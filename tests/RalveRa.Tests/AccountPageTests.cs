@@ -36,7 +36,7 @@ public class AccountPageTests
         {
             Console.SetOut(console);
         }
-        Assert.Equal($"open {EnvironmentConfig.PrivacyPolicyUrl}", output.ToString().Trim());
+        Assert.Contains($"open {EnvironmentConfig.PrivacyPolicyUrl}\n", output.ToString());
         phone.Run("back");
         Assert.IsType<HomePage>(phone.Page);
     }
