@@ -5,7 +5,7 @@ using Xamarin.Forms.Platform.Android;
 
 namespace RalveRa.Android
 {
-    [Activity(Label = "RalveRa", MainLauncher = true)]
+    [Activity(MainLauncher = true)]
     public class MainActivity : FormsAppCompatActivity
     {
         protected override void OnCreate(Bundle bundle)

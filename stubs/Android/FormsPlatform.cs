@@ -7,8 +7,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using System.Security.Cryptography;
-using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Android.Content;
@@ -72,13 +70,6 @@ namespace Xamarin.Forms
 
             public Assembly[] GetAssemblies() => AppDomain.CurrentDomain.GetAssemblies();
 
-            public string GetHash(string input) => GetMD5Hash(input);
-
-            public string GetMD5Hash(string input)
-            {
-                using (var md5 = MD5.Create())
-                    return string.Concat(md5.ComputeHash(Encoding.UTF8.GetBytes(input)).Select(b => b.ToString("x2")));
-            }
 
             public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes)
             {
@@ -94,16 +85,14 @@ namespace Xamarin.Forms
 
             public Color GetNamedColor(string name) => Color.Default;
 
-            public void StartTimer(TimeSpan interval, Func<bool> callback)
-            {
-                Task.Delay(interval).ContinueWith(task => BeginInvokeOnMainThread(() =>
-                {
-                    if (callback())
-                        StartTimer(interval, callback);
-                }));
-            }
+            // What no page of the app uses: hashes, timers, animations, downloads, storage, native sizes.
+            public string GetHash(string input) => throw new NotSupportedException();
 
-            public Ticker CreateTicker() => throw new NotSupportedException("No animations on this machine.");
+            public string GetMD5Hash(string input) => throw new NotSupportedException();
+
+            public void StartTimer(TimeSpan interval, Func<bool> callback) => throw new NotSupportedException();
+
+            public Ticker CreateTicker() => throw new NotSupportedException();
 
             public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => throw new NotSupportedException();
 
@@ -111,7 +100,7 @@ namespace Xamarin.Forms
 
             public void QuitApplication() => Environment.Exit(0);
 
-            public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => new SizeRequest();
+            public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => throw new NotSupportedException();
         }
     }
 }
@@ -139,15 +128,6 @@ namespace Xamarin.Forms.Platform.Android
 
     public class ElementChangedEventArgs<TElement> : EventArgs where TElement : Element
     {
-        public ElementChangedEventArgs(TElement oldElement, TElement newElement)
-        {
-            OldElement = oldElement;
-            NewElement = newElement;
-        }
-
-        public TElement OldElement { get; }
-
-        public TElement NewElement { get; }
     }
 
     public static class ColorExtensions
@@ -171,13 +151,10 @@ namespace Xamarin.Forms.Platform.Android
 
         public void SetElement(Button element)
         {
-            var oldElement = Element;
-            if (oldElement != null)
-                oldElement.PropertyChanged -= OnElementPropertyChanged;
             Element = element;
-            Control = Control ?? new global::Android.Widget.Button(_context);
+            Control = new global::Android.Widget.Button(_context);
             element.PropertyChanged += OnElementPropertyChanged;
-            OnElementChanged(new ElementChangedEventArgs<Button>(oldElement, element));
+            OnElementChanged(new ElementChangedEventArgs<Button>());
         }
 
         protected virtual void OnElementChanged(ElementChangedEventArgs<Button> args)
