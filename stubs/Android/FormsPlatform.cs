@@ -58,18 +58,11 @@ namespace Xamarin.Forms
 
             public OSAppTheme RequestedTheme => OSAppTheme.Light;
 
-            public void BeginInvokeOnMainThread(Action action)
-            {
-                if (_mainThread == null)
-                    action();
-                else
-                    _mainThread.Post(state => action(), null);
-            }
+            public void BeginInvokeOnMainThread(Action action) => _mainThread.Post(state => action(), null);
 
             public void OpenUriAction(Uri uri) => Console.WriteLine("open " + uri);
 
             public Assembly[] GetAssemblies() => AppDomain.CurrentDomain.GetAssemblies();
-
 
             public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes)
             {

@@ -42,14 +42,7 @@ public sealed class Phone
     }
 
     // The page on the screen: the top of the navigation stack.
-    public Page Page
-    {
-        get
-        {
-            var page = _activity.Application.MainPage;
-            return page.Navigation.ModalStack.LastOrDefault() ?? (page as NavigationPage)?.CurrentPage ?? page;
-        }
-    }
+    public Page Page => ((NavigationPage)_activity.Application.MainPage).CurrentPage;
 
     // What the screen shows: the page's title, then its labels, images, entries and buttons, numbered.
     public string Screen()
