@@ -47,6 +47,12 @@ namespace Android.Util
             Console.Error.WriteLine("D/" + tag + ": " + message);
             return 0;
         }
+
+        public static int Error(string tag, string message)
+        {
+            Console.Error.WriteLine("E/" + tag + ": " + message);
+            return 0;
+        }
     }
 }
 

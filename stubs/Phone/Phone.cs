@@ -89,7 +89,10 @@ public sealed class Phone
                 break;
             case "token" when words.Length > 1:
                 var service = _activity.GetType().Assembly.GetTypes().Single(type => typeof(FirebaseMessagingService).IsAssignableFrom(type));
-                _loop.Run(() => ((FirebaseMessagingService)Activator.CreateInstance(service)).OnNewToken(words[1]));
+                // Firebase calls the service on a worker thread, not on the main thread.
+                var worker = new Thread(() => ((FirebaseMessagingService)Activator.CreateInstance(service)).OnNewToken(words[1]));
+                worker.Start();
+                worker.Join();
                 break;
             default:
                 return $"unknown command: {command}\n";

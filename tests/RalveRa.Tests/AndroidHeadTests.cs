@@ -1,7 +1,10 @@
+using System;
+using System.IO;
 using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Clinical6.Core;
 using Xamarin.Forms.Clinical6.Core.Helpers;
+using Xamarin.Forms.Clinical6.Core.Services;
 using Xamarin.Forms.Platform.Android;
 using Xunit;
 
@@ -52,6 +55,8 @@ public class AndroidHeadTests
     public void NewTokenUpdatesThisDeviceOnTheServerWhenSignedIn()
     {
         var phone = TestServer.Launch();
+        var error = Console.Error;
+        var log = new StringWriter();
         try
         {
             phone.Run("signin secret");
@@ -67,9 +72,16 @@ public class AndroidHeadTests
             TestServer.WaitFor(() => (string)device["push_id"] == "second");
             Assert.Equal(devices, TestServer.Instance.Devices.Count);
             Assert.Equal("second", Settings.GetProperty("PushDevicetoken"));
+
+            // The server refuses the update: the failure is logged, not lost.
+            new CacheService().InsertObject<int?>(CacheExtensions.DeviceIdKey, 0);
+            Console.SetError(log);
+            phone.Run("token third");
+            TestServer.WaitFor(() => log.ToString().Contains("E/FirebaseIIDService: Device token update failed"));
         }
         finally
         {
+            Console.SetError(error);
             Settings.SetProperty("IsLoginIn", false);
         }
     }

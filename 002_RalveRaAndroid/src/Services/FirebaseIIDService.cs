@@ -31,9 +31,9 @@ namespace RalveRa.Android.Services
             var isLogin = Settings.GetBoleanProperty("IsLoginIn");
             if (isLogin)
             {
-                // Not awaited: OnNewToken returns before the device record is saved, and the
-                // returned task is discarded.
-                UpdateDeviceTokenAsync(token);
+                // Not awaited: OnNewToken returns before the device record is saved; a failed save is
+                // logged.
+                UpdateDeviceTokenAsync(token).ContinueWith(task => Log.Error(TAG, "Device token update failed: " + task.Exception.GetBaseException().Message), TaskContinuationOptions.OnlyOnFaulted);
             }
         }
 
