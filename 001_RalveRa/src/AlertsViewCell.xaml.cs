@@ -127,7 +127,7 @@ namespace RalveRa
             if (notification == null)
                 return string.Empty;
 
-            return notification.CreatedAt.Value.ToString("dd MMM yyyy '|' H:mm tt", CultureInfo.CurrentUICulture).ToUpper();
+            return notification.CreatedAt.Value.ToString("dd MMM yyyy '|' h:mm tt", CultureInfo.CurrentUICulture).ToUpper();
         }
     }
 }

@@ -14,6 +14,7 @@ public class AlertsViewCellTests
     public void ListOfNotificationsShowsEachAndArchivesTheTappedOne()
     {
         TestServer.Launch();
+        CultureInfo.CurrentUICulture = CultureInfo.InvariantCulture;
         var notifications = new ObservableCollection<Notification>
         {
             new Notification { Title = "Visit reminder", Message = "Your visit is tomorrow.", CreatedAt = new DateTime(2026, 12, 1, 9, 5, 0) },
@@ -41,13 +42,11 @@ public class AlertsViewCellTests
 
         var rows = Platform.Show(list).OfType<Label>().Select(label => label.Text).ToList();
 
-        Assert.Equal(notifications.SelectMany(notification => new[]
+        Assert.Equal(new[]
         {
-            notification.Title,
-            notification.CreatedAt.Value.ToString("dd MMM yyyy '|' H:mm tt", CultureInfo.CurrentUICulture).ToUpper(),
-            notification.Message,
-            "X"
-        }), rows);
+            "Visit reminder", "01 DEC 2026 | 9:05 AM", "Your visit is tomorrow.", "X",
+            "New survey", "02 DEC 2026 | 6:30 PM", "A survey is ready.", "X"
+        }, rows);
         var second = notifications[1];
         var close = Platform.Show(list).OfType<Label>().Where(label => label.Text == "X").Last();
         close.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(close);
