@@ -84,7 +84,7 @@ namespace RalveRa
                     HorizontalOptions = LayoutOptions.FillAndExpand,
                     VerticalOptions = LayoutOptions.FillAndExpand,
                     Margin = new Thickness(0, 0, 0, 0),
-                    RowDefinitions = { new RowDefinition { Height = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("400") } },
+                    RowDefinitions = { new RowDefinition { Height = new GridLength(400) } },
                     Children = {
                                     card
                                 }
