@@ -43,9 +43,9 @@ namespace RalveRa.Android.Renders
 		{
 			if (Element == null) return;
 
-			var defaulTextColor = AppHelpers.GetResource<Color>("DisabledTextColor").ToAndroid();
-			var defaulItemColor = AppHelpers.GetResource<Color>("ButtonLightText").ToAndroid();
-			Control.SetTextColor(Element.IsEnabled ? defaulItemColor : defaulTextColor);
+			var disabledTextColor = AppHelpers.GetResource<Color>("DisabledTextColor").ToAndroid();
+			var enabledTextColor = AppHelpers.GetResource<Color>("ButtonLightText").ToAndroid();
+			Control.SetTextColor(Element.IsEnabled ? enabledTextColor : disabledTextColor);
 
 			// Checks run in order and each later match overrides the text colour set above, so a
 			// white background wins over the enabled state.
@@ -59,7 +59,7 @@ namespace RalveRa.Android.Renders
 			// always gets the disabled text colour, even when the button is enabled.
 			if (Element.BackgroundColor == AppHelpers.GetResource<Color>("DisabledColor"))
 			{
-				Control.SetTextColor(defaulTextColor);
+				Control.SetTextColor(disabledTextColor);
 			}						
 		}
 	}
